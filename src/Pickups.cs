@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Base for pickups: kickOffFX plays the pickup sound and spawns the effect where this object
+/// stands.
+/// </summary>
+public class Pickups : ObjectController {
+
+
+    public GameObject VFX;
+    public AudioClip soundEF; //effet sonor du pickup
+
+    protected void kickOffFX()
+    {
+        AudioSource.PlayClipAtPoint(soundEF, transform.position);
+        GameObject fx= Instantiate(VFX, transform.position, Quaternion.identity) as GameObject;
+        // The effect copy removes itself after 2 seconds; the sound clip is not tied to this
+        // object, so it keeps playing even if the pickup is destroyed right after.
+        Destroy(fx, 2f);
+    }
+    
+}
