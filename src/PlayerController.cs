@@ -350,7 +350,7 @@ public class PlayerController : MonoBehaviour {
         // false.
         if (!(player1Ingame) && !(player2Ingame))
         {
-            GameController.gameIsRunning = false;
+            GameController.instance.gameIsRunning = false;
         }
     }
 

@@ -360,7 +360,7 @@ public class PlayerController2 : MonoBehaviour {
         // Ends the game only when both private flags of this class are false.
         if (!(player1Ingame) && !(player2Ingame))
         {
-            GameController.gameIsRunning = false;
+            GameController.instance.gameIsRunning = false;
         }
     }
 
