@@ -116,7 +116,8 @@ public class Challenge : ObjectController
             if (gameObjects[i] != null)
             {
                 // Only pickups still to the right of x = -30 become walls.
-                if (gameObjects[i].transform.position.x > -30)
+                // The challenge itself stays, so endChallenge can hide its name.
+                if (gameObjects[i].transform.position.x > -30 && gameObjects[i] != gameObject)
                 {
                     Instantiate(wall, gameObjects[i].transform.position, Quaternion.identity);
                     Destroy(gameObjects[i]);

@@ -63,15 +63,12 @@ public class GenerateurModel : MonoBehaviour
             // One autopilot entry per row, enqueued before the players move, so the queue holds
             // the lanes the path passes through.
             AutoPilot.backdoor(player[0], player[1]);
+            // Clears any obstacle on each player's path lane but keeps a pickup there.
+            secretMap[depth, player[0]] = secretMap[depth, player[0]] == sweat ? sweat : pass;
+            secretMap[depth, player[1]] = secretMap[depth, player[1]] == sweat ? sweat : pass;
             if (depth == vertline)
             {
                 horizontalSetPieceGen(depth);
-            }
-            else
-            {
-                // Clears any obstacle on each player's path lane but keeps a pickup there.
-                secretMap[depth, player[0]] = secretMap[depth, player[0]] == sweat ? sweat : pass;
-                secretMap[depth, player[1]] = secretMap[depth, player[1]] == sweat ? sweat : pass;
             }
             p1 = goTo(player[0]);
             p2 = goTo(player[1]);

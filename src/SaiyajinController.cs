@@ -30,11 +30,7 @@ public class SaiyajinController : PlayerController6Pistes
 
     protected override void Update()
     {
-        if (count > 0)
-        {
-            transform.RotateAround(Vector3.zero, Vector3.left, ROT * rotSpeed);
-            count -= rotSpeed;
-        }
+        base.Update();
         if (weaponArmed && Ki>0)
         {
             // An armed weapon drains 10 Ki per second and an idle one refills 5 per second up to
