@@ -159,26 +159,28 @@ public class GenerateurModel : MonoBehaviour
             case 1:
                 for (int i = 0; i < len; i++)
                 {
+                    // The row is queued before the players move, as in generate(), so that
+                    // queued lanes stay one apart.
+                    secretMap[i, player[0]] = sweat;
+                    secretMap[i, player[1]] = sweat;
+                    AutoPilot.backdoor(player[0], player[1]);
                     // Both players shift the same way, so their separation never changes and they
                     // never collide.
                     player[0] = (player[0] + nbPiste + direction) % nbPiste;
                     player[1] = (player[1] + nbPiste + direction) % nbPiste;
-                    secretMap[i, player[0]] = sweat;
-                    secretMap[i, player[1]] = sweat;
-                    AutoPilot.backdoor(player[0], player[1]);
                 }
                 break;
 
             case 2:
                 for (int i = 0; i < len; i++)
                 {
+                    secretMap[i, player[0]] = sweat;
+                    secretMap[i, player[1]] = sweat;
+                    AutoPilot.backdoor(player[0], player[1]);
                     // Zig-zags by flipping the direction on every row.
                     direction *= -1;
                     player[0] = (player[0] + nbPiste + direction) % nbPiste;
                     player[1] = (player[1] + nbPiste + direction) % nbPiste;
-                    secretMap[i, player[0]] = sweat;
-                    secretMap[i, player[1]] = sweat;
-                    AutoPilot.backdoor(player[0], player[1]);
                 }
                 break;
 

@@ -21,6 +21,7 @@ public static class Scenes
     {
         Engine.builders[0] = Menu;
         Engine.builders[1] = () => Game();
+        Engine.builders[3] = Demo;
     }
 
     static void Menu()
@@ -153,5 +154,21 @@ public static class Scenes
         Add<RotationFond>("Fond").speed = 5;
         Add<GameLightController>("Light");
         return game;
+    }
+
+    /// <summary>
+    /// The game played by the AutoPilot: the Probe, half a row ahead of the players, meets each
+    /// row's probe target and has the players take that row's lanes.
+    /// </summary>
+    static void Demo()
+    {
+        Game().demoIsRunning = true;
+        AutoPilot autoPilot = Add<AutoPilot>("AutoPilot");
+        autoPilot.player = GameObject.FindGameObjectWithTag("Player1_Col");
+        autoPilot.player2 = GameObject.FindGameObjectWithTag("Player2_Col");
+        Probe probe = Add<Probe>("Probe");
+        probe.receiver = autoPilot;
+        probe.transform.position = Lane(0, 16) + probeCenter;
+        probe.gameObject.AddComponent<BoxCollider>().size = new Vector3(3, 1, 1);
     }
 }

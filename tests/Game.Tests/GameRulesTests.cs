@@ -7,12 +7,13 @@ using Xunit;
 public class GameRulesTests
 {
     [Fact]
-    public void EachMapBlockQueuesTimeBlockRowsOnWallFreeLanes()
+    public void EachMapBlockQueuesTimeBlockRowsOnWallFreeAdjacentLanes()
     {
         Play.Game();
         GenerateurModel model = GenerateurModel.instance;
         AutoPilot.autoPilotBufferP1.Clear();
         AutoPilot.autoPilotBufferP2.Clear();
+        int last1 = -1, last2 = -1;
         for (int block = 0; block < 300; block++)
         {
             model.generate();
@@ -25,6 +26,9 @@ public class GameRulesTests
                 Assert.NotEqual(lane1, lane2);
                 Assert.NotEqual(GenerateurModel.rock, model.map[row, lane1]);
                 Assert.NotEqual(GenerateurModel.rock, model.map[row, lane2]);
+                Assert.True(last1 < 0 || (lane1 - last1 + 7) % 6 <= 2);
+                Assert.True(last2 < 0 || (lane2 - last2 + 7) % 6 <= 2);
+                (last1, last2) = (lane1, lane2);
             }
         }
     }

@@ -35,11 +35,12 @@ public static class Play
     }
 
     /// <summary>
-    /// The game scene with the map's rows stopped, so that only what a test spawns comes by.
+    /// The game (or demo) scene with the map's rows stopped, so that only what a test spawns comes
+    /// by.
     /// </summary>
-    public static void Game()
+    public static void Game(int buildIndex = 1)
     {
-        Load(1);
+        Load(buildIndex);
         Generateur.instance.enabled = false;
     }
 
