@@ -620,11 +620,11 @@ public class HighScoreLayout : MonoBehaviour
                 {
                     if (playerName2.Length == 0)
                     {
-                        playerName2 = "Unknow";
+                        playerName2 = "Unknow2";
                     }
                     if ((playerName.Length == 0) || (playerName == "Enter your name"))
                     {
-                        playerName = "Unknow2";
+                        playerName = "Unknow";
                     }
                     showHighScore();
                 }

@@ -21,12 +21,18 @@ public static class Scenes
     {
         Engine.builders[0] = Menu;
         Engine.builders[1] = () => Game();
+        Engine.builders[2] = HighScores;
         Engine.builders[3] = Demo;
     }
 
     static void Menu()
     {
         Add<SceneController>("SceneController");
+    }
+
+    static void HighScores()
+    {
+        Add<HighScoreLayout>("HighScoreLayout").backGround = Ui<Image>("BackGround");
     }
 
     /// <summary>
