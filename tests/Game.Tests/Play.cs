@@ -35,6 +35,15 @@ public static class Play
     }
 
     /// <summary>
+    /// Loads a scene of the test's own, built by the given builder.
+    /// </summary>
+    public static void Scene(Action build)
+    {
+        Engine.builders[99] = build;
+        Load(99);
+    }
+
+    /// <summary>
     /// The game (or demo) scene with the map's rows stopped, so that only what a test spawns comes
     /// by.
     /// </summary>
