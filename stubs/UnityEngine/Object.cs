@@ -65,7 +65,8 @@ namespace UnityEngine
         public Transform transform { get; }
 
         /// <summary>
-        /// Adds the object to the loaded scene; a RectTransform among the types makes it a UI object.
+        /// Adds the object to the loaded scene. Of the types, only RectTransform is read: it makes a
+        /// UI object.
         /// </summary>
         public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform)))
         {
