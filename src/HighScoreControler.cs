@@ -34,6 +34,8 @@ public class HighScoreControler : MonoBehaviour
         }
         needNameInHighScore = false;
         LoadScore();
+        // The last game's scores must not be compared with the board.
+        score = Score.instance.publicScores;
         position = CompareScore();
     }
 

@@ -37,7 +37,7 @@ public class DemoTests
         if (!wallChallenge)
         {
             Assert.True(alive[0] && alive[1]);
-            Assert.True(Play.scores[0] > 10000 && Play.scores[1] > 10000);
+            Assert.True(Score.instance.cumulatedScores[0] > 10000 && Score.instance.cumulatedScores[1] > 10000);
         }
         Assert.Null(Engine.lastException);
     }

@@ -75,9 +75,14 @@ public class HighScoreTests
         Assert.Contains("label 1118,360: Unknow2: ", Engine.screen);
     }
 
+    /// <summary>
+    /// Even after a game whose score ranked, earlier in the same run.
+    /// </summary>
     [Fact]
     public void ScoreThatDoesNotRankShowsTheBoardAtOnce()
     {
+        Play.Game();
+        Play.scores[0] = 2000000;
         SavedBoard(1000000);
         GameEnded();
         Assert.DoesNotContain("Enter your name", Engine.screen);

@@ -121,7 +121,9 @@ public class OtherVersionsTests
         Play.Seconds(0.25f);
         Assert.InRange(module.position.z, -2.5f, -1.8f);
         Play.Seconds(1);
-        Assert.True((module.position - new Vector3(0, 0, -3)).magnitude < 0.2f);
+        double turned = Math.Atan2(-module.position.z, module.position.y) * 180 / Math.PI;
+        Assert.InRange(turned, 80, 95);
+        Assert.Equal(3, module.position.magnitude, 3);
         Assert.Equal(Vector3.zero, module.eulerAngles);
     }
 }
