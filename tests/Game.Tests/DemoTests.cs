@@ -9,11 +9,7 @@ public class DemoTests
     static void IdleMenuToDemo()
     {
         Play.Load(0);
-        Assert.True(Play.Until(() => Engine.pendingScene == 3, 11) > 0);
-        Engine.Frame();
-        Assert.Equal(3, Engine.loadedScene);
-        Play.player1 = GameObject.FindGameObjectWithTag("Player1_Col").GetComponent<SaiyajinController>();
-        Play.player2 = GameObject.FindGameObjectWithTag("Player2_Col").GetComponent<SaiyajinController>();
+        Play.Reach(3, 11);
     }
 
     /// <summary>

@@ -30,9 +30,7 @@ public class HighScoreTests
         Play.Game();
         Play.Spawn(Generateur.instance.block, Play.player1);
         Play.Spawn(Generateur.instance.block, Play.player2);
-        Assert.True(Play.Until(() => Engine.pendingScene == 2, 3) > 0);
-        Engine.Frame();
-        Assert.Equal(2, Engine.loadedScene);
+        Play.Reach(2, 3);
     }
 
     static void Keys(params KeyCode[][] frames)

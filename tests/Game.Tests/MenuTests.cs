@@ -26,13 +26,6 @@ public class MenuTests
     public void TenIdleSecondsAskForTheDemo()
     {
         Play.Load(0);
-        int frames = 0;
-        while (Engine.pendingScene == null && frames < 700)
-        {
-            Engine.Frame();
-            frames++;
-        }
-        Assert.Equal(3, Engine.pendingScene);
-        Assert.InRange(frames * Time.deltaTime, 10f, 10.1f);
+        Assert.InRange(Play.Until(() => Engine.pendingScene == 3, 11), 10f, 10.1f);
     }
 }

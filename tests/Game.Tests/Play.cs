@@ -30,6 +30,23 @@ public static class Play
         Application.targetFrameRate = 60;
         SceneManager.LoadScene(buildIndex);
         Engine.Frame();
+        FindPlayers();
+    }
+
+    /// <summary>
+    /// Runs frames until the scene asks for the build index, for at most the given game time, then
+    /// loads it.
+    /// </summary>
+    public static void Reach(int buildIndex, float seconds)
+    {
+        Assert.True(Until(() => Engine.pendingScene == buildIndex, seconds) > 0);
+        Engine.Frame();
+        Assert.Equal(buildIndex, Engine.loadedScene);
+        FindPlayers();
+    }
+
+    static void FindPlayers()
+    {
         player1 = GameObject.FindGameObjectWithTag("Player1_Col")?.GetComponent<SaiyajinController>();
         player2 = GameObject.FindGameObjectWithTag("Player2_Col")?.GetComponent<SaiyajinController>();
     }
