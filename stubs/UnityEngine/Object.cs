@@ -199,12 +199,14 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal double resumeAt;
+        internal double? resumeAt;
+        internal float wait;
         internal int resumeFrame;
 
         /// <summary>
-        /// Runs to the next yield: a WaitForSeconds resumes that much game time later, anything else
-        /// next frame.
+        /// Runs to the next yield. As in the engine, a WaitForSeconds counts from the end of this
+        /// frame, when the next frame starts, and resumes on the first frame after that much game
+        /// time; anything else resumes next frame.
         /// </summary>
         internal void Resume()
         {
@@ -213,7 +215,8 @@ namespace UnityEngine
                 Engine.coroutines.Remove(this);
                 return;
             }
-            resumeAt = Engine.now + (routine.Current is WaitForSeconds wait ? wait.seconds : 0);
+            wait = routine.Current is WaitForSeconds waitForSeconds ? waitForSeconds.seconds : 0;
+            resumeAt = null;
             resumeFrame = Engine.frameCount + 1;
         }
     }

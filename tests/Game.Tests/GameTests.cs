@@ -18,7 +18,7 @@ public class GameTests
         Play.Seconds(0.6f);
         GameObject probeTarget = GameObject.Find("ProbeTarget");
         Assert.InRange(probeTarget.transform.position.x, 50, 60.5f);
-        Assert.NotEmpty(GameObject.FindGameObjectsWithTag("Pickups").Concat(GameObject.FindGameObjectsWithTag("Obstacle_Col")));
+        Assert.True(Play.Until(() => GameObject.FindGameObjectsWithTag("Pickups").Concat(GameObject.FindGameObjectsWithTag("Obstacle_Col")).Any(), 5) >= 0);
         Play.Seconds(1);
         Assert.True(probeTarget.transform.position.x < 60.5f - speed);
         Assert.NotNull(GameObject.Find("Plot"));
@@ -63,6 +63,10 @@ public class GameTests
         Assert.Equal(before[1] + 10 * steps + 3000, Play.scores[1]);
     }
 
+    /// <summary>
+    /// The revived player comes back armed, is disarmed within a second of its Ki running out, and
+    /// a wall then kills it.
+    /// </summary>
     [Fact]
     public void WallKillsAndThePalRevivesForPoints()
     {
@@ -80,6 +84,11 @@ public class GameTests
         Assert.InRange(Play.Until(() => Play.alive[1], 6), 1.5f, 5);
         Assert.True(Play.player2.GetComponent<BoxCollider>().enabled);
         Assert.True(Play.player2.playerWeapon.activeInHierarchy);
+        Assert.True(Play.Until(() => Play.player2.Ki <= 0, 5) > 0);
+        Assert.True(Play.Until(() => !Play.player2.playerWeapon.activeInHierarchy, 1) >= 0);
+        Play.Spawn(Generateur.instance.block, Play.player2);
+        Play.Spawn(Generateur.instance.block, Play.player1);
+        Play.Reach(2, 3);
     }
 
     [Fact]
