@@ -31,6 +31,8 @@ public class Boost : ObjectController
     {
         // Off-screen cleanup stops so the coroutine can finish and undo the boost.
         selfDestruction = false;
+        // A boost is taken once, so no second collider stacks it on the first before it wears off.
+        GetComponent<Collider>().enabled = false;
         // Above speed 103 the factor is capped so speed times factor stays at 145: at speed 116
         // the factor is 1.25.
         boostFactor = DifficultyControl.instance.objectMovingSpeed > 103f ? (145f/DifficultyControl.instance.objectMovingSpeed) : 1.5f;

@@ -98,7 +98,9 @@ public class DifficultyControl : MonoBehaviour
     public void boostEnded(float factor)
     {
         boosted = false;
-        objectMovingSpeed = (int)(objectMovingSpeed / factor);
+        // Under the traitor penalty the speed goes back to its locked value, which a murder during
+        // the boost has already set unboosted.
+        objectMovingSpeed = traitorPenaltyEnabled ? 135f : (int)(objectMovingSpeed / factor);
     }
 
     private void Awake()

@@ -143,7 +143,7 @@ public class GenerateurModel : MonoBehaviour
             }
             else
             {
-                offset = -GetRandomNumber(0, timeBlock);
+                offset = -GetRandomNumber(1, timeBlock);
             }
             return offset;
         }

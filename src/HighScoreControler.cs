@@ -9,9 +9,10 @@ public class HighScoreControler : MonoBehaviour
     public static string[] playerNames1 = new string[highScoreMaxCount];
     public static string[] playerNames2 = new string[highScoreMaxCount];
     /// <summary>
-    /// Read while the static fields are set up, so a Score instance must already exist.
+    /// No scores until Start reads the live ones, so the class can be set up before any Score
+    /// exists.
     /// </summary>
-    private static int[] score = Score.instance.publicScores;
+    private static int[] score = new int[2];
 
     public static bool needNameInHighScore;
     public static int position;

@@ -74,6 +74,7 @@ public class MonsterReborn : MonoBehaviour
             messageZone.text = textToFlash;
             yield return new WaitForSeconds(interval);
         }
+        messageZone.text = string.Empty;
     }
 
     private IEnumerator messageCtr(float messageDuration)

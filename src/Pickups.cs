@@ -7,8 +7,10 @@ using UnityEngine;
 public class Pickups : ObjectController {
 
 
-    public GameObject VFX;
-    public AudioClip soundEF; //effet sonor du pickup
+    // Both stand for ObjectController's own fields, so each is serialized once and an effect set
+    // on either is the one kickOffFX spawns.
+    public new GameObject VFX { get { return base.VFX; } set { base.VFX = value; } }
+    public new AudioClip soundEF { get { return base.soundEF; } set { base.soundEF = value; } } //effet sonor du pickup
 
     protected void kickOffFX()
     {

@@ -321,6 +321,8 @@ public class PlayerController : MonoBehaviour {
                 // Destroy takes effect at the end of the frame, so the flag, camera and explosion
                 // lines below still run with this object's position.
                 Destroy(gameObject);
+                // The blocker goes when its cooldown ends, as LateUpdate would have done.
+                Destroy(poseObj, temps_pose + temps - Time.fixedTime);
                 player2Ingame = false;
                 // Any crash switches the camera to single-player mode, whichever player was hit.
                 CameraController.TwoPlayers = false;
@@ -338,6 +340,7 @@ public class PlayerController : MonoBehaviour {
             {
                 AudioSource.PlayClipAtPoint(obstacle, transform.position);
                 Destroy(gameObject);
+                Destroy(poseObj, temps_pose + temps - Time.fixedTime);
                 player1Ingame = false;
                 CameraController.TwoPlayers = false;
 

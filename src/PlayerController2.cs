@@ -332,6 +332,8 @@ public class PlayerController2 : MonoBehaviour {
                 anim.Play("crash_mur", -1, 0f);
                 AudioSource.PlayClipAtPoint(obstacle, transform.position);
                 Destroy(gameObject);
+                // The blocker goes when its cooldown ends, as LateUpdate would have done.
+                Destroy(poseObj, temps_pose + temps - Time.fixedTime);
                 player2Ingame = false;
                 // Any crash puts the camera in single-player mode.
                 CameraController.TwoPlayers = false;
@@ -349,6 +351,7 @@ public class PlayerController2 : MonoBehaviour {
                 anim.Play("crash_mur", -1, 0f);
                 AudioSource.PlayClipAtPoint(obstacle, transform.position);
                 Destroy(gameObject);
+                Destroy(poseObj, temps_pose + temps - Time.fixedTime);
                 player1Ingame = false;
                 CameraController.TwoPlayers = false;
 

@@ -88,8 +88,9 @@ public class Score : MonoBehaviour
     {
         int maxScore = scores[killer] + scores[playerBetrayed];
         scores[playerBetrayed] = 0;
-        // The killer takes both scores, and their cumulated score is overwritten with that total.
+        // The killer takes both scores, and their cumulated score rises to that total if it is
+        // lower, since cumulated scores never drop.
         scores[killer] = maxScore;
-        cumulatedScores[killer] = maxScore;
+        cumulatedScores[killer] = Mathf.Max(cumulatedScores[killer], maxScore);
     }
 }

@@ -81,9 +81,11 @@ public class GameRulesTests
         Assert.Equal(60 + 12.5f * Mathf.Log(1 + 0.0005f * Score.instance.maxCumulatedScore()), difficulty.objectMovingSpeed, 3);
         Assert.Equal((int)(difficulty.gapBetweenObjects / (difficulty.objectMovingSpeed * Time.fixedDeltaTime)), difficulty.objectSpawnRate);
 
+        difficulty.boost(1.5f);
         GameController.instance.playerDies(1, true);
         Score.instance.gainScore(0, 100000);
         Play.Frames(2);
+        difficulty.boostEnded(1.5f);
         Assert.Equal((135f, 60, 10, 10), (difficulty.objectMovingSpeed, difficulty.obstacleRatio, difficulty.pickUpRatio, difficulty.setPieceRatio));
     }
 

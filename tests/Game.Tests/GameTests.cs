@@ -133,10 +133,14 @@ public class GameTests
     {
         Play.Game();
         float speed = DifficultyControl.instance.objectMovingSpeed;
-        Play.Spawn(Generateur.instance.boostObj, Play.player1);
+        GameObject boost = Play.Spawn(Generateur.instance.boostObj, Play.player1);
         Play.Seconds(0.2f);
         float boosted = DifficultyControl.instance.objectMovingSpeed;
         Assert.InRange(boosted, (int)(speed * 1.5f), speed * 1.5f + 2);
+        Assert.Equal(15, Play.GainPerStep(0));
+        // The boost taken is not taken again by the other player.
+        boost.transform.position = Play.player2.transform.position + new Vector3(6, 0, 0);
+        Play.Seconds(0.2f);
         Assert.Equal(15, Play.GainPerStep(0));
         Play.Seconds(2.5f);
         Assert.Equal(10, Play.GainPerStep(0));

@@ -67,11 +67,14 @@ public class OtherVersionsTests
         Assert.True(GameController.instance.gameIsRunning);
         Play.Frames(1, KeyCode.UpArrow);
         Play.Frames(5);
+        Play.Frames(1, KeyCode.Space);
         Play.Frames(1, KeyCode.LeftArrow);
         Play.Frames(5);
         Assert.Null(GameObject.FindGameObjectWithTag("Player1_Col"));
         Assert.Null(GameObject.FindGameObjectWithTag("Player2_Col"));
         Assert.False(GameController.instance.gameIsRunning);
+        // The blocker dropped just before the crash still goes when its cooldown ends.
+        Assert.InRange(Play.Until(() => GameObject.Find("Pose") == null, 2), 0.8f, 1);
     }
 
     [Fact]
