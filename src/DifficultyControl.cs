@@ -29,6 +29,7 @@ public class DifficultyControl : MonoBehaviour
     [SerializeField]
     private int initSetPieceRatio = 55;
 
+    private const float traitorPenaltySpeed = 135f;
     private bool boosted;
     private bool traitorPenaltyEnabled;
 
@@ -49,7 +50,7 @@ public class DifficultyControl : MonoBehaviour
             {
                 traitorPenaltyEnabled = true;
                 print("Fuc*ing traitor");
-                objectMovingSpeed = 135f;
+                objectMovingSpeed = traitorPenaltySpeed;
                 obstacleRatio = 60;
                 pickUpRatio = 10;
                 setPieceRatio = 10;
@@ -100,7 +101,7 @@ public class DifficultyControl : MonoBehaviour
         boosted = false;
         // Under the traitor penalty the speed goes back to its locked value, which a murder during
         // the boost has already set unboosted.
-        objectMovingSpeed = traitorPenaltyEnabled ? 135f : (int)(objectMovingSpeed / factor);
+        objectMovingSpeed = traitorPenaltyEnabled ? traitorPenaltySpeed : (int)(objectMovingSpeed / factor);
     }
 
     private void Awake()
