@@ -15,7 +15,7 @@ public class Pickups : ObjectController {
     protected void kickOffFX()
     {
         AudioSource.PlayClipAtPoint(soundEF, transform.position);
-        GameObject fx= Instantiate(VFX, transform.position, Quaternion.identity) as GameObject;
+        GameObject fx= Instantiate(VFX, transform.position, Quaternion.identity);
         // The effect copy removes itself after 2 seconds; the sound clip is not tied to this
         // object, so it keeps playing even if the pickup is destroyed right after.
         Destroy(fx, 2f);

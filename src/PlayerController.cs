@@ -185,7 +185,7 @@ public class PlayerController : MonoBehaviour {
                     if (transform.position + offset == piste1.transform.position || transform.position + offset == piste2.transform.position || transform.position + offset == piste3.transform.position || transform.position + offset == piste4.transform.position || transform.position + offset == piste5.transform.position)
                     {
 
-                        poseObj = Instantiate(pose, transform.position, Quaternion.identity) as GameObject;
+                        poseObj = Instantiate(pose, transform.position, Quaternion.identity);
                         // Starting the cooldown here also stops movement until the blocker is
                         // gone, so the player stays on the blocker's lane for temps_pose seconds.
                         temps = Time.fixedTime;
@@ -291,7 +291,7 @@ public class PlayerController : MonoBehaviour {
                     if (transform.position + offset == piste1.transform.position || transform.position + offset == piste2.transform.position || transform.position + offset == piste3.transform.position || transform.position + offset == piste4.transform.position || transform.position + offset == piste5.transform.position)
                     {
 
-                        poseObj = Instantiate(pose, transform.position, Quaternion.identity) as GameObject;
+                        poseObj = Instantiate(pose, transform.position, Quaternion.identity);
                         temps = Time.fixedTime;
                     }
                 }

@@ -188,7 +188,7 @@ public class PlayerController2 : MonoBehaviour {
                     if (transform.position + offset == piste1.transform.position || transform.position + offset == piste2.transform.position || transform.position + offset == piste3.transform.position || transform.position + offset == piste4.transform.position || transform.position + offset == piste5.transform.position)
                     {
 
-                        poseObj = Instantiate(pose, transform.position, Quaternion.identity) as GameObject;
+                        poseObj = Instantiate(pose, transform.position, Quaternion.identity);
                         // Also starts the movement freeze until the blocker is removed.
                         temps = Time.fixedTime;
                     }
@@ -301,7 +301,7 @@ public class PlayerController2 : MonoBehaviour {
                     if (transform.position + offset == piste1.transform.position || transform.position + offset == piste2.transform.position || transform.position + offset == piste3.transform.position || transform.position + offset == piste4.transform.position || transform.position + offset == piste5.transform.position)
                     {
 
-                        poseObj = Instantiate(pose, transform.position, Quaternion.identity) as GameObject;
+                        poseObj = Instantiate(pose, transform.position, Quaternion.identity);
                         temps = Time.fixedTime;
                     }
                 }
