@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the game's jobs rest on: the map, the score, the difficulty, fights and revival.
+/// The rules the game rests on: the map, the score, the difficulty, fights and revival.
 /// </summary>
 public class GameRulesTests
 {

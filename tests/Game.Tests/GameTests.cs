@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The jobs of the game scene, through the start's scene 1 with keys pressed through the stand-in.
+/// What the game scene does, through the start's scene 1 with keys pressed through the stand-in.
 /// </summary>
 public class GameTests
 {
